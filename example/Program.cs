@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The engine's part: the game's scenes, and a minute of frames.
+// The engine's part: the game's scenes and a minute of frames.
 public static class Program {
 	public static void Main() {
 		Scenes();

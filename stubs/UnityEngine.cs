@@ -118,7 +118,7 @@ public static class Application {
 	}
 }
 
-// Not the engine's API: its scenes, prefabs and frames.
+// Not the engine's API: scenes, prefabs and frames.
 public static class Engine {
 	public static Dictionary<string, Action> Scenes = new();
 	internal static List<Object> All = new();

@@ -3,7 +3,7 @@ using Xunit;
 using static UnityEngine.Engine;
 using static Xunit.Assert;
 
-// On the example's scene; the engine is static, so tests run in turn.
+// The engine's state is static, so these tests run in turn.
 public class GameTests {
 	System.IO.StringWriter output = new();
 	GameManager manager;
@@ -96,7 +96,7 @@ public class GameTests {
 
 	[Theory]
 	[InlineData(5, 3)]
-	[InlineData(2, 2)]
+	[InlineData(1, 1)]
 	public void WavesSpawnWithinLimitsAndReloadAtTheNext(int maxInScene, int enemies) {
 		waves.NumEnemyMaxInScene = maxInScene;
 		var spawner = (Spawner) waves.SpawnerList[0].GetComponent(typeof(Spawner));
@@ -104,7 +104,7 @@ public class GameTests {
 		Frame(3.5f);
 		Frame(3.5f);
 		Equal(enemies, GameObject.FindGameObjectsWithTag("Enemy").Length);
-		while (PlayerPrefs.GetInt("wave") < 2) {
+		for (int i = 0; i < 40 && PlayerPrefs.GetInt("wave") < 2; i++) {
 			Frame(0.5f);
 		}
 		Equal(0, spawner.NumSpawned);
@@ -112,6 +112,7 @@ public class GameTests {
 		Contains("screen: WAVE COMPLETE", output.ToString());
 		Frame(0.5f);
 		Frame(0);
+		False(waves);
 		Equal(2, ((WaveManager) Object.FindObjectOfType(typeof(WaveManager))).WaveNum);
 	}
 }
