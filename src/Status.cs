@@ -16,6 +16,7 @@ public class Status : MonoBehaviour {
 	private Vector3 velositydamage;
 	private AudioSource audioSource;
 	private float timetemp = 0;
+	private bool isdead;
 
 	public virtual void Start() {
 		myplayer = GameObject.FindGameObjectWithTag("Player");
@@ -59,7 +60,8 @@ public class Status : MonoBehaviour {
 		// The result is truncated toward zero: Hp 100 minus 2.7 damage gives 97.
 		Hp = (int) (Hp - damage);
 		velositydamage = velosity;
-		if (Hp <= 0) {
+		if (Hp <= 0 && !isdead) {
+			isdead = true;
 			print("mytag is "+transform.gameObject.tag);
 			if (transform.gameObject.tag == "Player") {
 				(FindObjectOfType(typeof(GameManager)) as GameManager).playing = false;

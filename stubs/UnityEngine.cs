@@ -30,9 +30,7 @@ public class Object {
 			o.prefab = false;
 		}
 		Engine.All.AddRange(map.Values);
-		var copy = (GameObject) map[original];
-		copy.transform.rotation = rotation;
-		return copy;
+		return (GameObject) map[original];
 	}
 }
 

@@ -3,7 +3,6 @@ using Xunit;
 using static UnityEngine.Engine;
 using static Xunit.Assert;
 
-// The engine's state is static, so these tests run in turn.
 public class GameTests {
 	System.IO.StringWriter output = new();
 	GameManager manager;
@@ -43,6 +42,7 @@ public class GameTests {
 		var enemy = Enemy();
 		Frame(1);
 		player.Hp = playerHp;
+		enemy.ApplyDamage(100, default);
 		enemy.ApplyDamage(100, default);
 		Frame(0);
 		False(enemy.RootBody);
