@@ -13,9 +13,9 @@ public class Status : MonoBehaviour {
 	public AudioClip[] Hitsound;
 	private GameObject myplayer;
 	private float starttime;
-	private Vector3 velositydamage;
+	private Vector3 hitvelocity;
 	private AudioSource audioSource;
-	private float timetemp = 0;
+	private float lastregen = 0;
 	private bool isdead;
 
 	public virtual void Start() {
@@ -24,7 +24,7 @@ public class Status : MonoBehaviour {
 		if (Hpmax <= 0 || Hpmax < Hp) {
 			Hpmax = Hp;
 		}
-		timetemp = Time.time;
+		lastregen = Time.time;
 		audioSource = (AudioSource) gameObject.AddComponent(typeof(AudioSource));
 		audioSource.rolloffMode = AudioRolloffMode.Linear;
 		starttime = Time.time;
@@ -36,9 +36,9 @@ public class Status : MonoBehaviour {
 			Dead();
 		}
 		// Regeneration applies at most once per second, before the clamp to Hpmax.
-		if (Time.time > (timetemp + 1)) {
+		if (Time.time > (lastregen + 1)) {
 			Hp += Hpregen;
-			timetemp = Time.time;
+			lastregen = Time.time;
 		}
 		if (Hp > Hpmax) {
 			Hp = Hpmax;
@@ -46,39 +46,36 @@ public class Status : MonoBehaviour {
 	}
 	
 	public virtual void AfterDead() {
-		GameObject[] taggo = null;
-		taggo = GameObject.FindGameObjectsWithTag("Player");
-		if(FindObjectOfType(typeof(GameManager)) && taggo.Length >= 1 ){
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		if(FindObjectOfType(typeof(GameManager)) && players.Length >= 1 ){
 		(FindObjectOfType(typeof(GameManager)) as GameManager).AddScore(120);
 		}
 	}
 	
-	public virtual void ApplyDamage(float damage, Vector3 velosity) {
-		if (GetComponent(typeof(SelfDamageView)) as SelfDamageView) {
+	public virtual void ApplyDamage(float damage, Vector3 velocity) {
+		if (GetComponent(typeof(SelfDamageView))) {
 			(GetComponent(typeof(SelfDamageView)) as SelfDamageView).Damage();
 		}
 		// The result is truncated toward zero: Hp 100 minus 2.7 damage gives 97.
 		Hp = (int) (Hp - damage);
-		velositydamage = velosity;
+		hitvelocity = velocity;
 		if (Hp <= 0 && !isdead) {
 			isdead = true;
 			print("mytag is "+transform.gameObject.tag);
 			if (transform.gameObject.tag == "Player") {
 				(FindObjectOfType(typeof(GameManager)) as GameManager).playing = false;
-				int scoreget = (FindObjectOfType(typeof(GameManager)) as GameManager).Score;
+				int score = (FindObjectOfType(typeof(GameManager)) as GameManager).Score;
 				// With no saved key this is 0, so any positive score is stored.
-				int gethiscore = PlayerPrefs.GetInt("HighScore");
-				if (scoreget > gethiscore) {
-					PlayerPrefs.SetInt("HighScore", scoreget);
+				int highscore = PlayerPrefs.GetInt("HighScore");
+				if (score > highscore) {
+					PlayerPrefs.SetInt("HighScore", score);
 				}
 				Destroy(gameObject);
 				Application.LoadLevel("Mainmenu");
 			}
 			else if (transform.parent.gameObject.tag != "Player") {
 				// Points are awarded only while the player has more than 5 Hp.
-				if ((myplayer.GetComponent(typeof(Status)) as Status).Hp <= 5) {
-				}
-				else {
+				if ((myplayer.GetComponent(typeof(Status)) as Status).Hp > 5) {
 					AfterDead();
 				}
 				// Non-player deaths remove the parent, so this component sits on a child object.
@@ -124,13 +121,12 @@ public class Status : MonoBehaviour {
 		dst.transform.rotation = src.rotation;
 		dst.transform.localScale = src.localScale;
 		if (dst.rigidbody) {
-			dst.rigidbody.velocity = velositydamage;
+			dst.rigidbody.velocity = hitvelocity;
 		}
 		foreach (Transform child in dst.transform) {
-			Transform curChild = (Transform) child;
-			Transform srcChild = src.Find(curChild.name);
+			Transform srcChild = src.Find(child.name);
 			if (srcChild) {
-				CopyTransformsRecurse(srcChild, curChild.gameObject);
+				CopyTransformsRecurse(srcChild, child.gameObject);
 			}
 		}
 	}
