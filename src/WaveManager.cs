@@ -18,30 +18,29 @@ public class WaveManager : MonoBehaviour
 
 	public float TimeBeforeStartWave = 7f;
 
-	private int NumEenemy;
+	private int NumEnemy;
 
 	private Spawner[] spawner;
 
-	private float timetemp;
+	private float lastspawn;
 
 	public bool spawnenable;
 
 	public virtual void Start()
 	{
-		timetemp = Time.time;
+		lastspawn = Time.time;
 		spawnenable = true;
 		// GetInt yields 0 when no wave is saved, so 0 means start at wave 1; index 0 of
 		// NumEenemyWave is never read.
-		int num = PlayerPrefs.GetInt("wave");
-		if (num == 0)
+		WaveNum = PlayerPrefs.GetInt("wave");
+		if (WaveNum == 0)
 		{
-			num = 1;
+			WaveNum = 1;
 		}
-		WaveNum = num;
 		spawner = new Spawner[SpawnerList.Length];
 		for (int i = 0; SpawnerList.Length > i; i++)
 		{
-			spawner[i] = (Spawner)SpawnerList[i].gameObject.GetComponent(typeof(Spawner));
+			spawner[i] = (Spawner)SpawnerList[i].GetComponent(typeof(Spawner));
 		}
 	}
 
@@ -54,30 +53,29 @@ public class WaveManager : MonoBehaviour
 			{
 				NumEnemyInWaveMax = NumEenemyWave[WaveNum];
 			}
-			bool flag = false;
-			GameObject[] array = null;
-			array = GameObject.FindGameObjectsWithTag("Enemy");
-			if (NumEenemy >= NumEnemyInWaveMax && array.Length <= 0)
+			bool spawndue = false;
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+			if (NumEnemy >= NumEnemyInWaveMax && enemies.Length <= 0)
 			{
 				StartCoroutine_Auto(NextWave());
 			}
-			if (!(Time.time <= timetemp + TimeSpawn))
+			if (Time.time > lastspawn + TimeSpawn)
 			{
-				flag = true;
-				timetemp = Time.time;
+				spawndue = true;
+				lastspawn = Time.time;
 			}
-			int num = array.Length;
-			if (flag)
+			int enemycount = enemies.Length;
+			if (spawndue)
 			{
 				for (int i = 0; spawner.Length > i; i++)
 				{
-					if (num < NumEnemyMaxInScene && NumEenemy < NumEnemyInWaveMax)
+					if (enemycount < NumEnemyMaxInScene && NumEnemy < NumEnemyInWaveMax)
 					{
 						spawner[i].Spawn();
-						NumEenemy++;
+						NumEnemy++;
 						// Counted locally so later spawners in this tick respect the on-screen
 						// limit.
-						num++;
+						enemycount++;
 					}
 				}
 			}
@@ -98,8 +96,8 @@ public class WaveManager : MonoBehaviour
 		{
 			spawner[i].Reset();
 		}
-		NumEenemy = 0;
-		if ((bool)FindObjectOfType(typeof(GameUI)))
+		NumEnemy = 0;
+		if (FindObjectOfType(typeof(GameUI)))
 		{
 			((GameUI)FindObjectOfType(typeof(GameUI))).ShowMessage("WAVE COMPLETE", 2f);
 		}

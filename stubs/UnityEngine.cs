@@ -43,7 +43,6 @@ public class GameObject : Object {
 		Engine.All.Add(this);
 		transform = (Transform) AddComponent(typeof(Transform));
 	}
-	public GameObject gameObject => this;
 	public Rigidbody rigidbody => (Rigidbody) GetComponent(typeof(Rigidbody));
 	public Component AddComponent(Type type) {
 		var c = (Component) Activator.CreateInstance(type);
